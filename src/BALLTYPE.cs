@@ -1,0 +1,10 @@
+public enum BALLTYPE {
+	BLUE,
+	PURPLE,
+	FIRE,
+	ICE_NORTH,
+	ICE_SOUTH,
+	GREEN,
+	SWIRLING_WATER,
+	NONE
+}
