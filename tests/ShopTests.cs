@@ -34,8 +34,8 @@ public class ShopTests {
 		return output.ToString ();
 	}
 
-	static int ShownOrb(ShopScene scene){
-		return Array.FindIndex (scene.playerGlows, g => g.gameObject.activeSelf);
+	static int ShownOrb(Transform[] glows){
+		return Array.FindIndex (glows, g => g.gameObject.activeSelf);
 	}
 
 	static string[] Sprites(ShopScene scene){
@@ -53,7 +53,7 @@ public class ShopTests {
 		Assert.Equal (new[] { "15", "30", "45", "60", "75", "82", "90" }, scene.panels.Select (p => p.cost.text));
 		Assert.Equal (new[] { "Level 1", "", "", "", "", "", "" }, scene.panels.Select (p => p.level.text));
 		Assert.Equal (new[] { "Selected", "Select", "Select", "Select", "Select", "Select", "Select" }, Sprites (scene));
-		Assert.Equal (0, ShownOrb (scene));
+		Assert.Equal (0, ShownOrb (scene.playerGlows));
 		Assert.Equal (1, ShopScene.Lit (scene.playerGlows [0]));
 		Assert.Equal (7, Directory.GetFiles (Application.persistentDataPath, "*.sav").Length);
 
@@ -94,17 +94,17 @@ public class ShopTests {
 		scene.shop.BtnUpgradeClick ((int)BALLTYPE.PURPLE);
 		scene.shop.BtnActivePurpleClick ();
 		Assert.Equal (new[] { "Select", "Selected", "Select", "Select", "Select", "Select", "Select" }, Sprites (scene));
-		Assert.Equal (1, ShownOrb (scene));
+		Assert.Equal (1, ShownOrb (scene.playerGlows));
 		Assert.Equal (1, ShopScene.Lit (scene.playerGlows [1]));
 
 		scene = Reload ();
 		Assert.Equal (new[] { "Select", "Selected", "Select", "Select", "Select", "Select", "Select" }, Sprites (scene));
-		Assert.Equal (1, ShownOrb (scene));
+		Assert.Equal (1, ShownOrb (scene.playerGlows));
 
 		StartRestartRun (scene.player);
 		scene.shop.BtnActiveBlueClick ();
 		Assert.Equal ("Select", scene.panels [0].select.sprite.name);
-		Assert.Equal (1, ShownOrb (scene));
+		Assert.Equal (1, ShownOrb (scene.playerGlows));
 	}
 
 	[Fact]
@@ -129,7 +129,7 @@ public class ShopTests {
 		scene.shop.BtnUpgradeClick ((int)BALLTYPE.PURPLE);
 		Assert.Equal ("Level 1", scene.panels [1].level.text);
 		Assert.True (scene.panels [1].selectButton.interactable);
-		Assert.Equal (0, ShownOrb (scene));
+		Assert.Equal (0, ShownOrb (scene.playerGlows));
 		Assert.Equal (2, ShopScene.Lit (scene.playerGlows [0]));
 	}
 
@@ -201,7 +201,7 @@ public class ShopTests {
 		ShopScene scene = Start ();
 		scene.addBall.SetTypeActive ((int)BALLTYPE.FIRE);
 		scene.addBall.SetBallData (new BallData (new[] { 1, 2, 0, 3, 67 }, Constants.FIRE_BALL_NAME));
-		Assert.Equal (2, Array.FindIndex (scene.addBallGlows, g => g.gameObject.activeSelf));
+		Assert.Equal (2, ShownOrb (scene.addBallGlows));
 		Assert.Equal (1, scene.addBallGlows.Count (g => g.gameObject.activeSelf));
 		Assert.Equal (3, ShopScene.Lit (scene.addBallGlows [2]));
 
