@@ -104,33 +104,31 @@ public class DataBallManager : MonoBehaviour {
 		//update ball active for player
 		if (currentBlueBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.BLUE;
-			// The index passed here follows the BALLTYPE order used in BtnActiveClicked, where
-			// (int)type is passed directly. Blue is 0 and swirling water is 6.
-			player.SetTypeActive (0);
+			player.SetTypeActive ((int)BALLTYPE.BLUE);
 			player.SetBallData (currentBlueBall);
 		} else if (currentPurpleBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.PURPLE;
-			player.SetTypeActive (1);
+			player.SetTypeActive ((int)BALLTYPE.PURPLE);
 			player.SetBallData (currentPurpleBall);
 		} else if (currentFireBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.FIRE;
-			player.SetTypeActive (2);
+			player.SetTypeActive ((int)BALLTYPE.FIRE);
 			player.SetBallData (currentFireBall);
 		} else if (currentIceNorthBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.ICE_NORTH;
-			player.SetTypeActive (3);
+			player.SetTypeActive ((int)BALLTYPE.ICE_NORTH);
 			player.SetBallData (currentIceNorthBall);
 		} else if (currentIceSouthBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.ICE_SOUTH;
-			player.SetTypeActive (4);
+			player.SetTypeActive ((int)BALLTYPE.ICE_SOUTH);
 			player.SetBallData (currentIceSouthBall);
 		} else if (currentGreenBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.GREEN;
-			player.SetTypeActive (5);
+			player.SetTypeActive ((int)BALLTYPE.GREEN);
 			player.SetBallData (currentGreenBall);
 		} else if (currentSwirlingWaterBall.isUsing == 1) {
 			CURRENT_BALL_ACTIVED = BALLTYPE.SWIRLING_WATER;
-			player.SetTypeActive (6);
+			player.SetTypeActive ((int)BALLTYPE.SWIRLING_WATER);
 			player.SetBallData (currentSwirlingWaterBall);
 		}
 		isReady = true;
@@ -420,50 +418,43 @@ public class DataBallManager : MonoBehaviour {
 
 	/// <summary>
 	/// The array feeds the BallData constructor. Only blue starts at 1 in the slots that none of
-	/// the others set. The second slot runs 0 to 6 across the seven balls. The last slot is the
+	/// the others set. The second slot is the ball's BALLTYPE. The last slot is the
 	/// first upgrade cost: the base times BALL_LEVELUP_RATE.
 	/// </summary>
 	private void InitDataSwirlingWaterFirstTime(){
-		int[] tmp = new int[5]{0,6,0,0,(int)(60f*Constants.BALL_LEVELUP_RATE)};
-		currentSwirlingWaterBall = new BallData (tmp,Constants.SWIRLINGWATER_BALL_NAME);
+		currentSwirlingWaterBall = new BallData (new int[5]{0,(int)BALLTYPE.SWIRLING_WATER,0,0,(int)(60f*Constants.BALL_LEVELUP_RATE)},Constants.SWIRLINGWATER_BALL_NAME);
 		BrickUtils.SaveBall (currentSwirlingWaterBall, fileNameSwirlingWater);
 	}
 
 	private void InitDataGreenFirstTime(){
-		int[] tmp = new int[5]{0,5,0,0,(int)(55f*Constants.BALL_LEVELUP_RATE)};
-		currentGreenBall = new BallData (tmp,Constants.GREEN_BALL_NAME);
+		currentGreenBall = new BallData (new int[5]{0,(int)BALLTYPE.GREEN,0,0,(int)(55f*Constants.BALL_LEVELUP_RATE)},Constants.GREEN_BALL_NAME);
 		BrickUtils.SaveBall (currentGreenBall, fileNameGreen);
 	}
 
 	private void InitDataIceSouthFirstTime(){
-		int[] tmp = new int[5]{0,4,0,0,(int)(50f*Constants.BALL_LEVELUP_RATE)};
-		currentIceSouthBall = new BallData (tmp,Constants.ICESOUTH_BALL_NAME);
+		currentIceSouthBall = new BallData (new int[5]{0,(int)BALLTYPE.ICE_SOUTH,0,0,(int)(50f*Constants.BALL_LEVELUP_RATE)},Constants.ICESOUTH_BALL_NAME);
 		BrickUtils.SaveBall (currentIceSouthBall, fileNameIceSouth);
 	}
 
 	private void InitDataIceNorthFirstTime(){
-		int[] tmp = new int[5]{0,3,0,0,(int)(40f*Constants.BALL_LEVELUP_RATE)};
-		currentIceNorthBall = new BallData (tmp,Constants.ICENORTH_BALL_NAME);
+		currentIceNorthBall = new BallData (new int[5]{0,(int)BALLTYPE.ICE_NORTH,0,0,(int)(40f*Constants.BALL_LEVELUP_RATE)},Constants.ICENORTH_BALL_NAME);
 		BrickUtils.SaveBall (currentIceNorthBall, fileNameIceNorth);
 	}
 
 	private void InitDataFireFirstTime(){
-		int[] tmp = new int[5]{0,2,0,0,(int)(30f*Constants.BALL_LEVELUP_RATE)};
-		currentFireBall = new BallData (tmp,Constants.FIRE_BALL_NAME);
+		currentFireBall = new BallData (new int[5]{0,(int)BALLTYPE.FIRE,0,0,(int)(30f*Constants.BALL_LEVELUP_RATE)},Constants.FIRE_BALL_NAME);
 		BrickUtils.SaveBall (currentFireBall, fileNameFire);
 	}
 
 	private void InitDataPurpleFirstTime(){
-		int[] tmp = new int[5]{0,1,0,0,(int)(20f*Constants.BALL_LEVELUP_RATE)};
-		currentPurpleBall = new BallData (tmp,Constants.PURPLE_BALL_NAME);
+		currentPurpleBall = new BallData (new int[5]{0,(int)BALLTYPE.PURPLE,0,0,(int)(20f*Constants.BALL_LEVELUP_RATE)},Constants.PURPLE_BALL_NAME);
 		BrickUtils.SaveBall (currentPurpleBall, fileNamePurple);
 	}
 
 	private void InitDataBlueFirstTime(){
 		// Blue is the only ball created already active and in use, so a fresh install always has
 		// one selected ball.
-		int[] tmp = new int[5]{1,0,1,1,(int)(10f*Constants.BALL_LEVELUP_RATE)};
-		currentBlueBall = new BallData (tmp,Constants.BLUE_BALL_NAME);
+		currentBlueBall = new BallData (new int[5]{1,(int)BALLTYPE.BLUE,1,1,(int)(10f*Constants.BALL_LEVELUP_RATE)},Constants.BLUE_BALL_NAME);
 		BrickUtils.SaveBall (currentBlueBall, fileNameBlue);
 	}
 }
