@@ -193,7 +193,7 @@ public class DataBallManager : MonoBehaviour {
 	private void BtnActiveClicked(BALLTYPE type){
 		if (!player.isRunningBallForRestartGame ()) {
 			player.SetTypeActive ((int)type);
-			if ((int)type == (int)BALLTYPE.BLUE) {
+			if (type == BALLTYPE.BLUE) {
 				CurrentBallBlueActive ();
 				player.SetBallData (currentBlueBall);
 			} else if (type == BALLTYPE.PURPLE) {
@@ -318,16 +318,14 @@ public class DataBallManager : MonoBehaviour {
 			fileName = fileNameSwirlingWater;
 		}
 
-		int tmpCoin = BrickUtils.GetCoins ();
 		// If type matches no BALLTYPE, data stays null and this line throws.
-		if (tmpCoin >= data.coinUpNextLevel) {
+		if (BrickUtils.GetCoins () >= data.coinUpNextLevel) {
 			// Coins are deducted before the cost is raised, so the player pays the old price.
 			BrickUtils.AddCoins (-data.coinUpNextLevel);
 			hudCoins.text = BrickUtils.GetCoins ().ToString ();
 			// The next cost is the old cost times BALL_LEVELUP_RATE, truncated toward zero. For
 			// example, with a rate of 1.5, a cost of 15 becomes 22.
-			int tmp = (int)((float)data.coinUpNextLevel * Constants.BALL_LEVELUP_RATE);
-			data.coinUpNextLevel = tmp;
+			data.coinUpNextLevel = (int)(data.coinUpNextLevel * Constants.BALL_LEVELUP_RATE);
 			data.level = data.level + 1;
 			// Upgrading also marks the ball as activated, so a ball that starts at 0 becomes
 			// usable after its first purchase.
