@@ -139,44 +139,44 @@ public class DataBallManager : MonoBehaviour {
 	/// enabled only when coins cover the next cost and the level is below the cap of 5.
 	/// </summary>
 	void Update () {
-		int tmpCoin = BrickUtils.GetCoins ();
-		if (tmpCoin >= currentBlueBall.coinUpNextLevel && currentBlueBall.level < 5) {
+		int coins = BrickUtils.GetCoins ();
+		if (coins >= currentBlueBall.coinUpNextLevel && currentBlueBall.level < 5) {
 			panelBlueOrb.EnableButtonUpgrade (true);
 		} else {
 			panelBlueOrb.EnableButtonUpgrade (false);
 		}
 
-		if (tmpCoin >= currentPurpleBall.coinUpNextLevel && currentPurpleBall.level < 5) {
+		if (coins >= currentPurpleBall.coinUpNextLevel && currentPurpleBall.level < 5) {
 			panelPurpleOrb.EnableButtonUpgrade (true);
 		} else {
 			panelPurpleOrb.EnableButtonUpgrade (false);
 		}
 
-		if (tmpCoin >= currentFireBall.coinUpNextLevel && currentFireBall.level < 5) {
+		if (coins >= currentFireBall.coinUpNextLevel && currentFireBall.level < 5) {
 			panelFireOrb.EnableButtonUpgrade (true);
 		} else {
 			panelFireOrb.EnableButtonUpgrade (false);
 		}
 
-		if (tmpCoin >= currentIceNorthBall.coinUpNextLevel && currentIceNorthBall.level < 5) {
+		if (coins >= currentIceNorthBall.coinUpNextLevel && currentIceNorthBall.level < 5) {
 			panelIceNorthOrb.EnableButtonUpgrade (true);
 		} else {
 			panelIceNorthOrb.EnableButtonUpgrade (false);
 		}
 
-		if (tmpCoin >= currentIceSouthBall.coinUpNextLevel && currentIceSouthBall.level < 5) {
+		if (coins >= currentIceSouthBall.coinUpNextLevel && currentIceSouthBall.level < 5) {
 			panelIceSouthOrb.EnableButtonUpgrade (true);
 		} else {
 			panelIceSouthOrb.EnableButtonUpgrade (false);
 		}
 
-		if (tmpCoin >= currentGreenBall.coinUpNextLevel && currentGreenBall.level < 5) {
+		if (coins >= currentGreenBall.coinUpNextLevel && currentGreenBall.level < 5) {
 			panelGreenOrb.EnableButtonUpgrade (true);
 		} else {
 			panelGreenOrb.EnableButtonUpgrade (false);
 		}
 
-		if (tmpCoin >= currentSwirlingWaterBall.coinUpNextLevel && currentSwirlingWaterBall.level < 5) {
+		if (coins >= currentSwirlingWaterBall.coinUpNextLevel && currentSwirlingWaterBall.level < 5) {
 			panelSwirlingWaterOrb.EnableButtonUpgrade (true);
 		} else {
 			panelSwirlingWaterOrb.EnableButtonUpgrade (false);
@@ -263,27 +263,27 @@ public class DataBallManager : MonoBehaviour {
 	/// <summary>
 	/// Types outside the seven BALLTYPE values fall through and nothing is updated.
 	/// </summary>
-	private void UpdatePanelOrb(int type, BallData tmpData){
+	private void UpdatePanelOrb(int type, BallData data){
 		if (type == (int)BALLTYPE.BLUE) {
-			currentBlueBall.SetData (tmpData);
+			currentBlueBall.SetData (data);
 			panelBlueOrb.UpdatePanel (currentBlueBall);
 		} else if (type == (int)BALLTYPE.PURPLE) {
-			currentPurpleBall.SetData (tmpData);
+			currentPurpleBall.SetData (data);
 			panelPurpleOrb.UpdatePanel (currentPurpleBall);
 		} else if (type == (int)BALLTYPE.FIRE) {
-			currentFireBall.SetData (tmpData);
+			currentFireBall.SetData (data);
 			panelFireOrb.UpdatePanel (currentFireBall);
 		} else if (type == (int)BALLTYPE.ICE_NORTH) {
-			currentIceNorthBall.SetData (tmpData);
+			currentIceNorthBall.SetData (data);
 			panelIceNorthOrb.UpdatePanel (currentIceNorthBall);
 		} else if (type == (int)BALLTYPE.ICE_SOUTH) {
-			currentIceSouthBall.SetData (tmpData);
+			currentIceSouthBall.SetData (data);
 			panelIceSouthOrb.UpdatePanel (currentIceSouthBall);
 		} else if (type == (int)BALLTYPE.GREEN) {
-			currentGreenBall.SetData (tmpData);
+			currentGreenBall.SetData (data);
 			panelGreenOrb.UpdatePanel (currentGreenBall);
 		} else if (type == (int)BALLTYPE.SWIRLING_WATER) {
-			currentSwirlingWaterBall.SetData (tmpData);
+			currentSwirlingWaterBall.SetData (data);
 			panelSwirlingWaterOrb.UpdatePanel (currentSwirlingWaterBall);
 		}
 	}

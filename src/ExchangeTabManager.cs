@@ -32,17 +32,17 @@ public class ExchangeTabManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// type is both the number of coins granted and the number of balls removed, so one ball trades
+	/// count is both the number of coins granted and the number of balls removed, so one ball trades
 	/// for one coin.
 	/// </summary>
-	private void ExchangeClicked(int type){
+	private void ExchangeClicked(int count){
 		if (!player.isRunningBallForRestartGame ()) {
 			if (BrickUtils.GetSoundStatus () == 1) {
 				source.PlayOneShot (upgradeSound);
 			}
-			BrickUtils.AddCoins (type);
+			BrickUtils.AddCoins (count);
 			hudCoins.text = BrickUtils.GetCoins ().ToString ();
-			player.ClearBalls (type);
+			player.ClearBalls (count);
 		}
 	}
 }
